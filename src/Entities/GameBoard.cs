@@ -616,6 +616,7 @@ namespace Quarantine.Entities
                     ball.Collision.CollideAgainstBounce(block.Collision, 0f, 1, 1);
                 }
 
+                ball.Activity(ref mBallsInPlay, BOARD_WIDTH, BOARD_HEIGHT);
                 ball.KeepInScreen(ref _board, BOARD_HEIGHT, BOARD_WIDTH);
                 if (createInDirectionOne)
                 {

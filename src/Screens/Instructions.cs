@@ -10,7 +10,7 @@ namespace Quarantine.Screens
     using Microsoft.Xna.Framework.Graphics;
     using FlatRedBall.Input;
 
-    public class Instructions : ScreenManager.Screen
+    public class Instructions : Screen
     {
         FlatRedBall.Camera camera;
         FlatRedBall.Sprite mBackground;

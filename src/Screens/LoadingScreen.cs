@@ -15,7 +15,7 @@ namespace Quarantine.Screens
     using FlatRedBall.Graphics.Particle;
     using FlatRedBall.Math.Collision;
 
-    public class LoadingScreen : ScreenManager.Screen
+    public class LoadingScreen : Screen
     {
         #region Variables
 
@@ -40,7 +40,7 @@ namespace Quarantine.Screens
         FlatRedBall.Graphics.Text loadingText;
 
         FlatRedBall.Graphics.BitmapFont bitmapFont;
-        FlatRedBall.Input.InputObject gamePad;
+        InputObject gamePad;
         #endregion
 
         #region Methods

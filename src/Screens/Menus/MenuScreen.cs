@@ -9,7 +9,7 @@
 namespace Quarantine.Screens.Menus
 {
     using FlatRedBall.Math;
-    using FlatRedBall.ScreenManager;
+    using Quarantine.Screens;
     using Microsoft.Xna.Framework;
     using FlatRedBall.Graphics;
     using FlatRedBall.IO;
