@@ -70,11 +70,16 @@ namespace Quarantine.Tests
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
-        /// <summary>Leaves whatever screen is running and starts the named one afresh.</summary>
-        public static void StartAt(string screen)
+        /// <summary>
+        /// Leaves whatever screen is running and starts the named one afresh, at the difficulty
+        /// and level that the difficulty popup would set.
+        /// </summary>
+        public static void StartAt(string screen, int difficulty = 0, int level = 0)
         {
             ScreenManager.CurrentScreen.Destroy();
             StaticVariables.ResetVariables();
+            StaticVariables.Difficulty = difficulty;
+            StaticVariables.levelNumber = level;
             StaticVariables.playerIndex = 0;
             FlatRedBall.Instructions.InstructionManager.UnpauseEngine();
             Pad.SetTestState(Vector2.Zero);
