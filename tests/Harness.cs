@@ -32,6 +32,7 @@ namespace Quarantine.Tests
 
     public static class Harness
     {
+        public const string MainMenu = "Quarantine.Screens.Menus.MainMenuScreen";
         private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         private static readonly StringWriter output = new StringWriter();
         public static readonly string StorageRoot = Path.Combine(Path.GetTempPath(), "quarantine-tests-" + Guid.NewGuid());

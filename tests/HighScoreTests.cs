@@ -26,7 +26,7 @@ namespace Quarantine.Tests
 
         private static string ShowHighScores()
         {
-            StartAt("Quarantine.Screens.Menus.MainMenuScreen");
+            StartAt(MainMenu);
             Press(Button.DPadDown);
             Press(Button.DPadDown);
             Output();

@@ -13,8 +13,6 @@ namespace Quarantine.Tests
 {
     public class MenuTests
     {
-        private const string MainMenu = "Quarantine.Screens.Menus.MainMenuScreen";
-
         private static int Selected(Screen menu)
         {
             return Get<int>(menu, "selectedEntry");
