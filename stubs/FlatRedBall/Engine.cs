@@ -160,7 +160,7 @@ namespace FlatRedBall
 
     public class Camera : PositionedObject
     {
-        public Camera()
+        internal Camera()
         {
             Z = 40;
             FieldOfView = MathHelper.PiOver4;

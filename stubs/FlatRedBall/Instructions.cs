@@ -8,9 +8,9 @@ namespace FlatRedBall.Instructions
 {
     public abstract class Instruction
     {
-        public double TimeToExecute { get; set; }
+        internal double TimeToExecute { get; set; }
 
-        public abstract void Execute();
+        internal abstract void Execute();
     }
 
     /// <summary>Sets the named property or field of the target to the value.</summary>
@@ -28,7 +28,7 @@ namespace FlatRedBall.Instructions
             TimeToExecute = timeToExecute;
         }
 
-        public override void Execute()
+        internal override void Execute()
         {
             PropertyInfo property = typeof(T).GetProperty(member);
             if (property != null)
@@ -53,7 +53,7 @@ namespace FlatRedBall.Instructions
             TimeToExecute = timeToExecute;
         }
 
-        public override void Execute()
+        internal override void Execute()
         {
             typeof(T).GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .Invoke(target, arguments);

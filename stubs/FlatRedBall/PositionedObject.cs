@@ -98,7 +98,7 @@ namespace FlatRedBall
         }
 
         /// <summary>Puts an attached object at its parent's position plus its relative one, turned with the parent.</summary>
-        public void UpdateDependencies()
+        internal void UpdateDependencies()
         {
             if (Parent == null)
                 return;
