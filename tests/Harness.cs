@@ -104,6 +104,17 @@ namespace Quarantine.Tests
             Frames((int)Math.Ceiling(seconds * 60));
         }
 
+        /// <summary>Moves the main menu's highlight down to the entry and pushes A on it.</summary>
+        public static Screen Choose(int entry)
+        {
+            StartAt(MainMenu);
+            for (int i = 0; i < entry; i++)
+                Press(Xbox360GamePad.Button.DPadDown);
+            Output();
+            Press(Xbox360GamePad.Button.A);
+            return Popups(Current).SingleOrDefault();
+        }
+
         /// <summary>Pushes a button on pad one for a frame and lets it go.</summary>
         public static void Press(Xbox360GamePad.Button button, Xbox360GamePad pad = null)
         {

@@ -26,12 +26,7 @@ namespace Quarantine.Tests
 
         private static string ShowHighScores()
         {
-            StartAt(MainMenu);
-            Press(Button.DPadDown);
-            Press(Button.DPadDown);
-            Output();
-            Press(Button.A);
-            Assert.IsType<HighScoresScreen>(Popups(Current).Single());
+            Assert.IsType<HighScoresScreen>(Choose(2));
             return Output();
         }
 

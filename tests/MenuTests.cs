@@ -18,17 +18,6 @@ namespace Quarantine.Tests
             return Get<int>(menu, "selectedEntry");
         }
 
-        /// <summary>Moves the main menu's highlight down to the entry and pushes A on it.</summary>
-        private static Screen Choose(int entry)
-        {
-            StartAt(MainMenu);
-            for (int i = 0; i < entry; i++)
-                Press(Button.DPadDown);
-            Output();
-            Press(Button.A);
-            return Popups(Current).SingleOrDefault();
-        }
-
         [Fact]
         public void SplashesLeadToTheStartScreenAndAPushCutsEachShort()
         {
