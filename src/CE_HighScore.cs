@@ -94,7 +94,9 @@ namespace Quarantine
             }
             catch (Exception)
             {
-                LoadBestTimes();
+                // Only after a device was just chosen, or once it has gone, can a second try go otherwise.
+                if (result != null || !device.IsConnected)
+                    LoadBestTimes();
             }
         }
 
@@ -184,9 +186,9 @@ namespace Quarantine
                             XmlSerializer serializer = new XmlSerializer(typeof(List<HighScoreData>));
 
                             serializer.Serialize(stream, highScores);
-
-                            saveContainer.Dispose();
                         }
+
+                        saveContainer.Dispose();
                     }
                 }
                 else
@@ -196,7 +198,9 @@ namespace Quarantine
             }
             catch (Exception)
             {
-                SaveBestTimes();
+                // Only after a device was just chosen, or once it has gone, can a second try go otherwise.
+                if (result != null || !device.IsConnected)
+                    SaveBestTimes();
             }
         }
 
@@ -205,6 +209,7 @@ namespace Quarantine
         /// </summary>
         private static void InitializeScores()
         {
+            highScores.Clear();
             for (int i = numScores; i > 0; i--)
             {
                 HighScoreData newDataItem = new HighScoreData();
@@ -263,15 +268,17 @@ namespace Quarantine
                             XmlSerializer serializer = new XmlSerializer(typeof(List<HighScoreData>));
 
                             serializer.Serialize(stream, highScores);
-
-                            saveContainer.Dispose();
                         }
+
+                        saveContainer.Dispose();
                     }
                 }
             }
             catch (Exception)
             {
-                SaveNewScores();
+                // Only after a device was just chosen, or once it has gone, can a second try go otherwise.
+                if (result != null || !device.IsConnected)
+                    SaveNewScores();
             }
         }
 

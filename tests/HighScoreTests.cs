@@ -76,5 +76,25 @@ namespace Quarantine.Tests
                 Assert.DoesNotContain(" 1000\n", shown);
             });
         }
+
+        [Fact]
+        public void AnUnreadableOrUnwritableTableIsLeftAsItIsAndTheGameGoesOn()
+        {
+            Run(() =>
+            {
+                NewMachine();
+                string file = Path.Combine(System.Environment.GetEnvironmentVariable("XNA_STORAGE_ROOT"), "Quarantine", "HighScores.xml");
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, "not a table");
+                LoseWithScore(7000);
+                Assert.Equal(StatusType.Lose, Assert.IsType<StatusScreen>(Popups(Current).Single()).StatusType);
+                Assert.DoesNotContain("text added: 1. ", ShowHighScores());
+                Assert.Equal("not a table", File.ReadAllText(file));
+
+                File.Delete(file);
+                Directory.CreateDirectory(file);
+                Assert.Contains("text added: 10. player 1   Level 1   Outbreak   2000", ShowHighScores());
+            });
+        }
     }
 }
