@@ -28,10 +28,23 @@ namespace Quarantine.Tests
                 Assert.Equal("CE_SplashScreen", Current.GetType().Name);
                 Seconds(1);
                 Assert.Equal("FrbSplashScreen", Current.GetType().Name);
-                Press(Button.Start);
-                Seconds(1.2);
+                PushFadesOutAtOnce();
                 Assert.IsType<StartScreen>(Current);
+
+                StartAt("Quarantine.Screens.SplashScreens.CE_SplashScreen");
+                Seconds(0.5);
+                PushFadesOutAtOnce();
+                Assert.Equal("FrbSplashScreen", Current.GetType().Name);
             });
+        }
+
+        private static void PushFadesOutAtOnce()
+        {
+            float alpha = Get<Sprite>(Current, "mSplash").Alpha;
+            Press(Button.Start);
+            Seconds(0.3);
+            Assert.True(Get<Sprite>(Current, "mSplash").Alpha < alpha);
+            Seconds(0.9);
         }
 
         [Fact]

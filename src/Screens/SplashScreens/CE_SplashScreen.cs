@@ -242,22 +242,25 @@ namespace Quarantine.Screens.SplashScreens
         {
 			base.Activity(firstTimeCalled);
             
-		    // Each call adds a new set of instructions timed from the current moment. A rate of
+		    // The first call adds the set of instructions timed from that moment. A rate of
 		    // 0.5 per second takes alpha from 0 to 1 in 2 seconds. At +4 the rate turns to -0.5
 		    // and brings it back down by +6, when ActivityIsOver ends the screen.
-		    mSplash.Instructions.Add(new Instruction<Sprite, float>(
-                                        mSplash, "AlphaRate", 0.5f, TimeManager.CurrentTime + 0));
-            mSplash.Instructions.Add(new Instruction<Sprite, float>(
-                                        mSplash, "AlphaRate", -0.5f, TimeManager.CurrentTime + 4));
-            mSplash.Instructions.Add(new MethodInstruction<CE_SplashScreen>(
-                this, "ActivityIsOver", new object[0], TimeManager.CurrentTime + 6));
+		    if (firstTimeCalled)
+		    {
+			    mSplash.Instructions.Add(new Instruction<Sprite, float>(
+                                            mSplash, "AlphaRate", 0.5f, TimeManager.CurrentTime + 0));
+                mSplash.Instructions.Add(new Instruction<Sprite, float>(
+                                            mSplash, "AlphaRate", -0.5f, TimeManager.CurrentTime + 4));
+                mSplash.Instructions.Add(new MethodInstruction<CE_SplashScreen>(
+                    this, "ActivityIsOver", new object[0], TimeManager.CurrentTime + 6));
+		    }
 
-			// Skip input is read on the same call that adds the instructions, so a push this frame
-			// shifts the full schedule just added.
+			// Skip input is read on every call, so a push shifts whatever of the schedule is still
+			// pending.
 			if (AnyKeysPushed() || AnyXbox360ButtonsPushed())
 			{
-                // Moves every pending instruction 3 seconds earlier; for the set added above, the
-                // fade-out at +4 becomes due at +1 and the end call at +6 at +3.
+                // Moves every pending instruction 3 seconds earlier; for the set added on the first
+                // call, the fade-out at +4 becomes due at +1 and the end call at +6 at +3.
                 mSplash.Instructions.ShiftTime(-3);
 
                 // Starts the fade-out now and forces alpha to 0 with ActivityIsOver at +1, so a

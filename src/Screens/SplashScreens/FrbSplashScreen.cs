@@ -232,9 +232,12 @@ namespace Quarantine.Screens.SplashScreens
         {
             base.Activity(firstTimeCalled);
 
-            mSplash.Instructions.Add(new FlatRedBall.Instructions.Instruction<Sprite, float>(mSplash, "AlphaRate", .5f, TimeManager.CurrentTime + 0.0));
-            mSplash.Instructions.Add(new FlatRedBall.Instructions.Instruction<Sprite, float>(mSplash, "AlphaRate", -.5f, TimeManager.CurrentTime + 4.0));
-            mSplash.Instructions.Add(new FlatRedBall.Instructions.MethodInstruction<FrbSplashScreen>(this, "ActivityIsOver", new object[0], TimeManager.CurrentTime + 6.0));
+            if (firstTimeCalled)
+            {
+                mSplash.Instructions.Add(new FlatRedBall.Instructions.Instruction<Sprite, float>(mSplash, "AlphaRate", .5f, TimeManager.CurrentTime + 0.0));
+                mSplash.Instructions.Add(new FlatRedBall.Instructions.Instruction<Sprite, float>(mSplash, "AlphaRate", -.5f, TimeManager.CurrentTime + 4.0));
+                mSplash.Instructions.Add(new FlatRedBall.Instructions.MethodInstruction<FrbSplashScreen>(this, "ActivityIsOver", new object[0], TimeManager.CurrentTime + 6.0));
+            }
 
             // rude break
             if (AnyKeysPushed() || AnyXbox360ButtonsPushed())
