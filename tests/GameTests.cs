@@ -323,8 +323,10 @@ namespace Quarantine.Tests
                 Vector3 at = germ.Position;
                 Seconds(0.5);
                 Assert.Equal(at, germ.Position);
+                Output();
                 Press(Button.A);
                 Assert.Null(Popup);
+                Assert.Contains("text removed: This germ needs to be seperated", Output());
                 Assert.False(StaticVariables.isPaused);
                 Frames(2);
                 Assert.NotEqual(at, germ.Position);

@@ -53,6 +53,7 @@ namespace Quarantine.Screens
         public override void Destroy()
         {
             FlatRedBall.SpriteManager.RemoveSprite(mVisibleRepresentation);
+            FlatRedBall.Graphics.TextManager.RemoveText(germText);
             base.Destroy();
         }
     }
