@@ -36,6 +36,8 @@ namespace Quarantine.Entities
             set
             {
                 visibleCollision = value;
+                // Taken off first, so the polygon is listed once while visible and not at all while hidden.
+                ShapeManager.Remove(mCollision);
                 if (visibleCollision)
                 {
                     ShapeManager.AddPolygon(mCollision);

@@ -58,7 +58,7 @@ namespace Quarantine.Screens
             qGerm = SpriteManager.AddSprite("Content/germ_01_red", ContentManagerName);
             sGerm = SpriteManager.AddSprite("Content/germ_02", ContentManagerName);
 
-            rGerm.ScaleX = sGerm.Texture.Width / 3; rGerm.ScaleY = sGerm.Texture.Height / 3;
+            rGerm.ScaleX = rGerm.Texture.Width / 3; rGerm.ScaleY = rGerm.Texture.Height / 3;
             qGerm.ScaleX = qGerm.Texture.Width / 2; qGerm.ScaleY = qGerm.Texture.Height / 2;
             sGerm.ScaleX = sGerm.Texture.Width / 2; sGerm.ScaleY = sGerm.Texture.Height / 2;
 

@@ -95,10 +95,11 @@ namespace Quarantine.Screens
             : base("StatusContent")
         {
             mType = sType;
-            Initialize();
             gamePad = gPad;
 
             contentManagerName = ContentManagerName;
+            bitmapFont = new FlatRedBall.Graphics.BitmapFont(@"Content/Fonts/Menu_Font_0", @"Content/Fonts/Menu_Font.fnt", FlatRedBallServices.GlobalContentManager);
+            Initialize();
         }
         /// <summary>
         /// Loads the font before calling Initialize, because Initialize assigns bitmapFont to every
