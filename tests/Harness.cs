@@ -145,25 +145,22 @@ namespace Quarantine.Tests
 
         public static T Get<T>(object target, string name)
         {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                    return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
+            return (T)Field(target, name).GetValue(target);
         }
 
         public static void Set(object target, string name, object value)
+        {
+            Field(target, name).SetValue(target, value);
+        }
+
+        // The named field, private or not, of the target's type or of the nearest base type that has it.
+        private static FieldInfo Field(object target, string name)
         {
             for (Type type = target.GetType(); type != null; type = type.BaseType)
             {
                 FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
                 if (field != null)
-                {
-                    field.SetValue(target, value);
-                    return;
-                }
+                    return field;
             }
             throw new MissingFieldException(target.GetType().Name, name);
         }
