@@ -168,7 +168,7 @@ namespace Quarantine
                                     newHigh.Score = StaticVariables.pScore;
                                     if (Gamer.SignedInGamers[StaticVariables.pIndex] != null)
                                     {
-                                        newHigh.PlayerName = ((Gamer)Gamer.SignedInGamers[StaticVariables.pIndex]).Gamertag;
+                                        newHigh.PlayerName = Gamer.SignedInGamers[StaticVariables.pIndex].Gamertag;
                                     }
                                     else
                                     {

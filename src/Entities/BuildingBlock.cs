@@ -100,8 +100,8 @@ namespace Quarantine.Entities
             SpriteManager.AddPositionedObject(this);
             mVisibleRepresentation = SpriteManager.AddSprite("Content/Dna_block", contentManagerName);
             mVisibleRepresentation.AttachTo(this, false);
-            mVisibleRepresentation.ScaleX = (float)(mVisibleRepresentation.Texture.Width / 2);
-            mVisibleRepresentation.ScaleY = (float)(mVisibleRepresentation.Texture.Height / 2);
+            mVisibleRepresentation.ScaleX = mVisibleRepresentation.Texture.Width / 2;
+            mVisibleRepresentation.ScaleY = mVisibleRepresentation.Texture.Height / 2;
 
             inPlace = false;
             this.Z = 0;

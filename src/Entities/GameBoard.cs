@@ -45,7 +45,7 @@ namespace Quarantine.Entities
         QuadTree quadTree;
         double timeToExecute;
         int percentFilled;
-        int livesLeft = (int)StaticVariables.levelNumber;
+        int livesLeft = StaticVariables.levelNumber;
         int timeLeft;
         double timerHelper = TimeManager.CurrentTime;
         private AxisAlignedRectangle boardOutline;

@@ -113,7 +113,7 @@ namespace Quarantine.Entities
 
         public void SetCollision()
         {
-            mCollision = Polygon.CreateRectangle((float)mVisibleRepresentation.ScaleX, (float)mVisibleRepresentation.ScaleY);
+            mCollision = Polygon.CreateRectangle(mVisibleRepresentation.ScaleX, mVisibleRepresentation.ScaleY);
             mCollision.AttachTo(this, false);
         }
 

@@ -59,16 +59,16 @@ namespace Quarantine.Screens
             Website.Spacing = 24.0f;
             Website.NewLineDistance = 24.0f;
 
-            Director.SetColor((float)0.93f, (float)0.22f, (float)0.0f);
-            GamePlay.SetColor((float)0.93f, (float)0.22f, (float)0.0f);
-            Art.SetColor((float)0.93f, (float)0.22f, (float)0.0f);
-            Website.SetColor((float)0.93f, (float)0.22f, (float)0.0f);
+            Director.SetColor(0.93f, 0.22f, 0.0f);
+            GamePlay.SetColor(0.93f, 0.22f, 0.0f);
+            Art.SetColor(0.93f, 0.22f, 0.0f);
+            Website.SetColor(0.93f, 0.22f, 0.0f);
             
-            John.SetColor((float)0.7f, (float)1.0f, (float)0.078f);
-            Mike.SetColor((float)0.7f, (float)1.0f, (float)0.078f);
-            Renrerix.SetColor((float)0.7f, (float)1.0f, (float)0.078f);
-            Matt.SetColor((float)0.7f, (float)1.0f, (float)0.078f);
-            FRB.SetColor((float)0.93f, (float)0.22f, (float)0.0f);
+            John.SetColor(0.7f, 1.0f, 0.078f);
+            Mike.SetColor(0.7f, 1.0f, 0.078f);
+            Renrerix.SetColor(0.7f, 1.0f, 0.078f);
+            Matt.SetColor(0.7f, 1.0f, 0.078f);
+            FRB.SetColor(0.93f, 0.22f, 0.0f);
 
             John.Spacing = 20.0f;
             Mike.Spacing = 20.0f;

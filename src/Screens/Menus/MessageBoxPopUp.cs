@@ -30,7 +30,7 @@ namespace Quarantine.Screens.Menus
             displayText.Font = bitmapFont;
             displayText.Scale = 32.0f;
             displayText.HorizontalAlignment = HorizontalAlignment.Center;
-            displayText.SetColor((float)0.69f, (float)0.69f, (float)0.77f);
+            displayText.SetColor(0.69f, 0.69f, 0.77f);
             displayText.NewLineDistance = 48.0f;
             displayText.Y = 25.0f;
             displayText.SetPixelPerfectScale(camera);
