@@ -357,9 +357,7 @@ namespace Quarantine.Entities
                     BoundingBox box = new BoundingBox(new Vector3(minX, minY, _board[i, j].VisibleRepresentation.Z - 1),
                         new Vector3(maxX, maxY, _board[i, j].VisibleRepresentation.Z + 1));
 
-                    ContainmentType contains = box.Contains(Position);
-
-                    if (contains != ContainmentType.Disjoint)
+                    if (box.Contains(Position) != ContainmentType.Disjoint)
                     {
                         return _board[i, j];
                     }

@@ -167,8 +167,7 @@ namespace Quarantine.Entities
 
         private void CreateBalls()
         {
-            int difficulty = StaticVariables.Difficulty;
-            switch (difficulty)
+            switch (StaticVariables.Difficulty)
             {
                 case 1:
                     InitializeStandardDifficulty();
@@ -628,8 +627,7 @@ namespace Quarantine.Entities
                             createInDirectionOne = false;
                             if (livesLeft > 1)
                             {
-                                float vibrationAmount = 0.3f;
-                                gamePad.StartVibration(vibrationAmount);
+                                gamePad.StartVibration(0.3f);
                             }
                             for (int i = buildDirectionOne.Count; i > 0; i--)
                             {
@@ -661,8 +659,7 @@ namespace Quarantine.Entities
                             germHitInstance.Play();
                             if (livesLeft > 1)
                             {
-                                float vibrationAmount = 0.3f;
-                                gamePad.StartVibration(vibrationAmount);
+                                gamePad.StartVibration(0.3f);
                             }
                             createInDirectionTwo = false;
                             for (int i = buildDirectionTwo.Count; i > 0; i--)
@@ -819,9 +816,7 @@ namespace Quarantine.Entities
                     BoundingBox boundingBox = new BoundingBox(
                         new Vector3(minX, minY, _board[i, j].VisibleRepresentation.Z - 1),
                         new Vector3(maxX, maxY, _board[i, j].VisibleRepresentation.Z + 1));
-                    ContainmentType contains;
-                    contains = boundingBox.Contains(cCursor.Position);
-                    if (contains != ContainmentType.Disjoint)
+                    if (boundingBox.Contains(cCursor.Position) != ContainmentType.Disjoint)
                         return _board[i, j];
                 }
             }
@@ -837,9 +832,7 @@ namespace Quarantine.Entities
             BoundingBox boundingBox = new BoundingBox(
                 new Vector3(minX, minY, mBlock.VisibleRepresentation.Z - 1),
                 new Vector3(maxX, maxY, mBlock.VisibleRepresentation.Z + 1));
-            ContainmentType contains;
-            contains = boundingBox.Contains(cCursor.Position);
-            if (contains != ContainmentType.Disjoint)
+            if (boundingBox.Contains(cCursor.Position) != ContainmentType.Disjoint)
                 return true;
 
             return false;

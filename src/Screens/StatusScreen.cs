@@ -174,8 +174,6 @@ namespace Quarantine.Screens
                     totalScoreText.Position = new Vector3(-175, -25, 0);
                     totalScoreText.Font = bitmapFont;
 
-                    Vector3 textColor = new Vector3(.4f, .4f, .4f);
-
 
                     livesText.SetColor( .6f,  .6f,  .6f);
                     timetext.SetColor(  .6f,  .6f,  .6f);
