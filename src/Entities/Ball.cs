@@ -24,7 +24,7 @@ namespace Quarantine.Entities
         Circle mCollision;
 
 
-        private string ContentManager;
+        private string contentManagerName;
         private BallType mType;
         private bool quarantine = false;
         #endregion
@@ -81,7 +81,7 @@ namespace Quarantine.Entities
         public Ball(string contentManagerName, BallType bType)
         {
             mType = bType;
-            ContentManager = contentManagerName;
+            this.contentManagerName = contentManagerName;
             Initialize();
         }
 
@@ -101,7 +101,7 @@ namespace Quarantine.Entities
                     //Creates a germ.
                 case (BallType.Regular):
 
-                    mVisibleRepresenation = SpriteManager.AddSprite("Content/germ-03", ContentManager);
+                    mVisibleRepresenation = SpriteManager.AddSprite("Content/germ-03", contentManagerName);
                     mVisibleRepresenation.ScaleX = mVisibleRepresenation.Texture.Width / 4;
                     mVisibleRepresenation.ScaleY = mVisibleRepresenation.Texture.Height / 4;
                     mCollision = new Circle();
@@ -112,7 +112,7 @@ namespace Quarantine.Entities
 
                     //Creates a split
                 case (BallType.Split):
-                    mVisibleRepresenation = SpriteManager.AddSprite("Content/germ_02", ContentManager);
+                    mVisibleRepresenation = SpriteManager.AddSprite("Content/germ_02", contentManagerName);
                     mVisibleRepresenation.ScaleX = mVisibleRepresenation.Texture.Width / 3;
                     mVisibleRepresenation.ScaleY = mVisibleRepresenation.Texture.Height / 3;
                     mCollision = new Circle();
@@ -123,7 +123,7 @@ namespace Quarantine.Entities
 
                     //Creates a quarantine germ.
                 case (BallType.Quarantine):
-                    mVisibleRepresenation = SpriteManager.AddSprite("Content/germ_01_red", ContentManager);
+                    mVisibleRepresenation = SpriteManager.AddSprite("Content/germ_01_red", contentManagerName);
                     mVisibleRepresenation.ScaleX = mVisibleRepresenation.Texture.Width / 3;
                     mVisibleRepresenation.ScaleY = mVisibleRepresenation.Texture.Height / 3;
                     mCollision = new Circle();
@@ -258,7 +258,7 @@ namespace Quarantine.Entities
                         for (int i = DirectionOne.Count; i > 0; i--)
                         {
                             DirectionOne[i - 1].Destroy();
-                            Ball newBall = new Ball(ContentManager, Ball.BallType.Split);
+                            Ball newBall = new Ball(contentManagerName, Ball.BallType.Split);
                             newBall.Position = Position;
                             newBall.Velocity = Velocity * -1;
                             mBalls.Add(newBall);
